@@ -1,0 +1,58 @@
+namespace ElriVik.TimeTagger {
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Managed view of a native multi-dimensional array of 32-bit signed values. Dispose frees it only
+/// when this wrapper owns it.
+/// </summary>
+internal class IntArray : IArrayHandler<int> {
+  private HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  internal IntArray(IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  ~IntArray() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          TTPINVOKE.delete_IntArray(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+      GC.SuppressFinalize(this);
+    }
+  }
+
+  public override int getDims() {
+    int ret = TTPINVOKE.IntArray_getDims(swigCPtr);
+    if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public override int getSize(int dim) {
+    int ret = TTPINVOKE.IntArray_getSize(swigCPtr, dim);
+    if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public override void get(int[] fixed_output) {
+    unsafe {
+      fixed (int *fixed_output_ = fixed_output) {
+        TTPINVOKE.IntArray_get__SWIG_0(swigCPtr, (IntPtr)fixed_output_);
+        if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
+      }
+    }
+  }
+
+}
+
+}

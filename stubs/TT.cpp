@@ -352,3 +352,287 @@ EXPORT unsigned freeTimeTagger(void* p) {
 
 EXPORT void _Iterator_start(void* p) { LOCK; ((Iterator*)p)->start(); }
 EXPORT void delete__Iterator(void* p) { LOCK; delete (Iterator*)p; }
+
+ARRAY_EXPORTS(IntArray, int)
+ARRAY_EXPORTS(ByteArray, unsigned char)
+ARRAY_EXPORTS(UIntArray, unsigned)
+
+// Each raises at most one exception and says whether it did.
+static bool nullTagger(void* tagger) {
+  if (tagger) return false;
+  raiseArgumentNull("the tagger is null", "tagger");
+  return true;
+}
+
+static bool badOptionalChannel(unsigned channel) { return channel != CHANNEL_UNUSED && badChannel(channel); }
+
+static bool notPositive(long long value, const char* name) {
+  if (value > 0) return false;
+  raiseArgument("must be greater than 0", name);
+  return true;
+}
+
+#define MEASUREMENT_EXPORTS(Name, Type) \
+  EXPORT void* Name##_SWIGUpcast(void* p) { return static_cast<Iterator*>((Type*)p); } \
+  EXPORT void delete_##Name(void* p) { LOCK; delete (Type*)p; }
+#define SELF(Type) Type* m = (Type*)p; LOCK; m->update()
+
+// TimeTagStream: the tags of its channels (of all without a list), at most maxEvents of them.
+struct Stream : Iterator {
+  int maxEvents;
+  bool all;
+  std::vector<unsigned> channels;
+  std::vector<Tag> tags;
+  long long handedOver = 0;  // end of the last hand-over
+
+  Stream(Device* d, int maxEvents, const std::vector<unsigned>* channels)
+      : Iterator(d), maxEvents(maxEvents), all(!channels), channels(channels ? *channels : std::vector<unsigned>()) { start(); }
+  void clear() override {
+    tags.clear();
+    handedOver = begin;
+  }
+  void on(const Tag& tag) override {
+    if ((all || std::count(channels.begin(), channels.end(), tag.channel)) && (int)tags.size() < maxEvents) tags.push_back(tag);
+  }
+};
+MEASUREMENT_EXPORTS(TimeTagStream, Stream)
+
+struct StreamBuffer {
+  int size = 0;
+  unsigned hasOverflows = 0;
+  long long tStart = 0, tGetData = 0;
+  std::vector<unsigned> channels;
+  std::vector<long long> timestamps;
+};
+
+EXPORT void* new_TimeTagStream__SWIG_0(void* tagger, int maxEvents, void* channels) {
+  LOCK;
+  if (nullTagger(tagger) || badChannels(*(std::vector<unsigned>*)channels)) return nullptr;
+  return new Stream((Device*)tagger, maxEvents, (std::vector<unsigned>*)channels);
+}
+EXPORT void* new_TimeTagStream__SWIG_1(void* tagger, int maxEvents) {
+  LOCK;
+  return nullTagger(tagger) ? nullptr : new Stream((Device*)tagger, maxEvents, nullptr);
+}
+EXPORT unsigned TimeTagStream_getCounts(void* p) { SELF(Stream); return (unsigned)m->tags.size(); }
+
+EXPORT void TimeTagStream_getData(void* p, void* buffer) {
+  SELF(Stream);
+  StreamBuffer* b = (StreamBuffer*)buffer;
+  b->size = (int)m->tags.size();
+  b->channels.clear();
+  b->timestamps.clear();
+  for (const Tag& tag : m->tags) {
+    b->channels.push_back(tag.channel);
+    b->timestamps.push_back(tag.time);
+  }
+  b->tStart = m->handedOver;
+  b->tGetData = m->handedOver = m->device ? m->device->fed : m->handedOver;
+  m->tags.clear();
+}
+
+EXPORT void* new_TimeTagStreamBuffer() { return new StreamBuffer(); }
+EXPORT void delete_TimeTagStreamBuffer(void* p) { delete (StreamBuffer*)p; }
+EXPORT int TimeTagStreamBuffer_size_get(void* p) { return ((StreamBuffer*)p)->size; }
+EXPORT unsigned TimeTagStreamBuffer_hasOverflows_get(void* p) { return ((StreamBuffer*)p)->hasOverflows; }
+EXPORT long long TimeTagStreamBuffer_tStart_get(void* p) { return ((StreamBuffer*)p)->tStart; }
+EXPORT long long TimeTagStreamBuffer_tGetData_get(void* p) { return ((StreamBuffer*)p)->tGetData; }
+EXPORT void* TimeTagStreamBuffer_getChannels__SWIG_0(void* p) {
+  StreamBuffer* b = (StreamBuffer*)p;
+  return new NdArray<unsigned>{{b->size}, b->channels};
+}
+EXPORT void* TimeTagStreamBuffer_getTimestamps__SWIG_0(void* p) {
+  StreamBuffer* b = (StreamBuffer*)p;
+  return new NdArray<long long>{{b->size}, b->timestamps};
+}
+// The stand-in never overflows: one 0 per tag.
+EXPORT void* TimeTagStreamBuffer_getOverflows__SWIG_0(void* p) {
+  StreamBuffer* b = (StreamBuffer*)p;
+  return new NdArray<unsigned char>{{b->size}, std::vector<unsigned char>(b->size)};
+}
+
+// Both histograms measure a click from the last start tag; with no start channel, from the last click.
+struct StartClick : Iterator {
+  unsigned click, startChannel;
+  long long binwidth, lastStart = 0;
+  bool started = false;
+
+  StartClick(Device* d, unsigned click, unsigned startChannel, long long binwidth)
+      : Iterator(d), click(click), startChannel(startChannel), binwidth(binwidth) {}
+  bool isStart(const Tag& tag) const { return tag.channel == startChannel || (startChannel == CHANNEL_UNUSED && tag.channel == click); }
+  void clear() override { started = false; }
+};
+
+struct StartStopHistogram : StartClick {
+  std::map<long long, long long> counts;  // by bin
+
+  StartStopHistogram(Device* d, unsigned click, unsigned startChannel, long long binwidth)
+      : StartClick(d, click, startChannel, binwidth) { start(); }
+  void clear() override {
+    StartClick::clear();
+    counts.clear();
+  }
+  void on(const Tag& tag) override {
+    if (tag.channel == click && started) counts[(tag.time - lastStart) / binwidth]++;
+    if (isStart(tag)) {
+      lastStart = tag.time;
+      started = true;
+    }
+  }
+};
+MEASUREMENT_EXPORTS(StartStop, StartStopHistogram)
+
+EXPORT void* new_StartStop__SWIG_0(void* tagger, unsigned click, unsigned startChannel, long long binwidth) {
+  LOCK;
+  if (nullTagger(tagger) || badChannel(click) || badOptionalChannel(startChannel) || notPositive(binwidth, "binwidth")) return nullptr;
+  return new StartStopHistogram((Device*)tagger, click, startChannel, binwidth);
+}
+EXPORT void* new_StartStop__SWIG_1(void* tagger, unsigned click, unsigned startChannel) { return new_StartStop__SWIG_0(tagger, click, startChannel, 1000); }
+EXPORT void* new_StartStop__SWIG_2(void* tagger, unsigned click) { return new_StartStop__SWIG_1(tagger, click, CHANNEL_UNUSED); }
+EXPORT void StartStop_start(void* p) { LOCK; ((StartStopHistogram*)p)->start(); }
+
+EXPORT void* StartStop_getData__SWIG_0(void* p) {
+  SELF(StartStopHistogram);
+  NdArray<long long>* rows = new NdArray<long long>{{(int)m->counts.size(), 2}, {}};
+  for (const std::pair<const long long, long long>& bin : m->counts) {
+    rows->data.push_back(bin.first * m->binwidth);
+    rows->data.push_back(bin.second);
+  }
+  return rows;
+}
+
+struct TimeDifferenceHistograms : StartClick {
+  unsigned next, sync;
+  int bins, histograms, histogram = 0, rollovers = 0, maxCounts = 0;
+  std::vector<int> counts;  // [histograms, bins]
+
+  TimeDifferenceHistograms(Device* d, unsigned click, unsigned startChannel, unsigned next, unsigned sync, long long binwidth, int bins, int histograms)
+      : StartClick(d, click, startChannel, binwidth), next(next), sync(sync), bins(bins), histograms(histograms) { start(); }
+  void clear() override {
+    StartClick::clear();
+    counts.assign((size_t)bins * histograms, 0);
+    histogram = rollovers = 0;
+  }
+  bool ready() const { return maxCounts > 0 && rollovers >= maxCounts; }
+  void step() {
+    if (++histogram < histograms) return;
+    histogram = 0;
+    rollovers++;
+  }
+  void on(const Tag& tag) override {
+    if (ready()) return;
+    if (tag.channel == click && started && tag.time - lastStart < bins * binwidth) counts[(size_t)histogram * bins + (tag.time - lastStart) / binwidth]++;
+    if (isStart(tag)) {
+      lastStart = tag.time;
+      started = true;
+      if (next == CHANNEL_UNUSED) step();
+    }
+    if (tag.channel == next) step();
+    if (tag.channel == sync) histogram = 0;
+  }
+};
+MEASUREMENT_EXPORTS(TimeDifferences, TimeDifferenceHistograms)
+
+EXPORT void* new_TimeDifferences__SWIG_0(void* tagger, unsigned click, unsigned startChannel, unsigned next, unsigned sync, long long binwidth, int bins, int histograms) {
+  LOCK;
+  if (nullTagger(tagger) || badChannel(click) || badOptionalChannel(startChannel) || badOptionalChannel(next) || badOptionalChannel(sync) ||
+      notPositive(binwidth, "binwidth") || notPositive(bins, "n_bins") || notPositive(histograms, "n_histograms"))
+    return nullptr;
+  return new TimeDifferenceHistograms((Device*)tagger, click, startChannel, next, sync, binwidth, bins, histograms);
+}
+EXPORT void* new_TimeDifferences__SWIG_1(void* tagger, unsigned click, unsigned startChannel, unsigned next, unsigned sync, long long binwidth, int bins) {
+  return new_TimeDifferences__SWIG_0(tagger, click, startChannel, next, sync, binwidth, bins, 1);
+}
+EXPORT void* new_TimeDifferences__SWIG_2(void* tagger, unsigned click, unsigned startChannel, unsigned next, unsigned sync, long long binwidth) {
+  return new_TimeDifferences__SWIG_1(tagger, click, startChannel, next, sync, binwidth, 1000);
+}
+EXPORT void* new_TimeDifferences__SWIG_3(void* tagger, unsigned click, unsigned startChannel, unsigned next, unsigned sync) {
+  return new_TimeDifferences__SWIG_2(tagger, click, startChannel, next, sync, 1000);
+}
+EXPORT void* new_TimeDifferences__SWIG_4(void* tagger, unsigned click, unsigned startChannel, unsigned next) {
+  return new_TimeDifferences__SWIG_3(tagger, click, startChannel, next, CHANNEL_UNUSED);
+}
+EXPORT void* new_TimeDifferences__SWIG_5(void* tagger, unsigned click, unsigned startChannel) { return new_TimeDifferences__SWIG_4(tagger, click, startChannel, CHANNEL_UNUSED); }
+EXPORT void* new_TimeDifferences__SWIG_6(void* tagger, unsigned click) { return new_TimeDifferences__SWIG_5(tagger, click, CHANNEL_UNUSED); }
+EXPORT void TimeDifferences_start(void* p) { LOCK; ((TimeDifferenceHistograms*)p)->start(); }
+EXPORT void TimeDifferences_setMaxCounts(void* p, int maxCounts) { LOCK; ((TimeDifferenceHistograms*)p)->maxCounts = maxCounts; }
+EXPORT int TimeDifferences_getCounts(void* p) { SELF(TimeDifferenceHistograms); return m->rollovers; }
+EXPORT unsigned TimeDifferences_ready(void* p) { SELF(TimeDifferenceHistograms); return m->ready(); }
+EXPORT void* TimeDifferences_getData__SWIG_0(void* p) {
+  SELF(TimeDifferenceHistograms);
+  return new NdArray<int>{{m->histograms, m->bins}, m->counts};
+}
+EXPORT void* TimeDifferences_getIndex__SWIG_0(void* p) {
+  SELF(TimeDifferenceHistograms);
+  NdArray<long long>* index = new NdArray<long long>{{m->bins}, {}};
+  for (int bin = 0; bin < m->bins; bin++) index->data.push_back(bin * m->binwidth);
+  return index;
+}
+
+struct Event {
+  long long time;
+  int state;
+};
+static const int HIGH = 1;
+EXPORT void delete_Event(void* p) { delete (Event*)p; }
+EXPORT long long Event_time_get(void* p) { return ((Event*)p)->time; }
+EXPORT int Event_state_get(void* p) { return ((Event*)p)->state; }
+
+typedef std::vector<std::vector<Event>> EventRows;
+EXPORT void delete_EventVectorVector(void* p) { delete (EventRows*)p; }
+EXPORT int EventVectorVector_size(void* p) { return (int)((EventRows*)p)->size(); }
+EXPORT int EventVectorVector_rowSize(void* p, int row) { return (int)(*(EventRows*)p)[row].size(); }
+EXPORT void* EventVectorVector_getitemcopy(void* p, int row, int i) { return new Event((*(EventRows*)p)[row][i]); }
+
+// Scope: a trigger tag opens a window while fewer than `traces` were taken; the tags of event
+// channel i inside it go to row i, as times after the trigger.
+struct Traces : Iterator {
+  std::vector<unsigned> events;
+  unsigned trigger;
+  long long window, opened = 0;
+  int traces, maxEvents, triggers = 0, taken = 0, done = 0;
+  bool open = false;
+  EventRows rows;
+
+  Traces(Device* d, const std::vector<unsigned>& events, unsigned trigger, long long window, int traces, int maxEvents)
+      : Iterator(d), events(events), trigger(trigger), window(window), traces(traces), maxEvents(maxEvents) { start(); }
+  void clear() override {
+    rows.assign(events.size(), std::vector<Event>());
+    triggers = taken = done = 0;
+    open = false;
+  }
+  void until(long long time) override {
+    if (!open || time < opened + window) return;
+    open = false;
+    done++;
+  }
+  void on(const Tag& tag) override {
+    until(tag.time);
+    if (tag.channel == trigger) {
+      triggers++;
+      if (!open && taken < traces) {
+        open = true;
+        opened = tag.time;
+        taken++;
+      }
+    }
+    for (size_t i = 0; open && i < events.size(); i++)
+      if (events[i] == tag.channel && (int)rows[i].size() < maxEvents) rows[i].push_back({tag.time - opened, HIGH});
+  }
+};
+MEASUREMENT_EXPORTS(Scope, Traces)
+
+EXPORT void* new_Scope__SWIG_0(void* tagger, void* events, unsigned trigger, long long window, int traces, int maxEvents) {
+  LOCK;
+  const std::vector<unsigned>& channels = *(std::vector<unsigned>*)events;
+  if (nullTagger(tagger) || badChannels(channels) || badChannel(trigger)) return nullptr;
+  return new Traces((Device*)tagger, channels, trigger, window, traces, maxEvents);
+}
+EXPORT void* new_Scope__SWIG_1(void* tagger, void* events, unsigned trigger, long long window, int traces) { return new_Scope__SWIG_0(tagger, events, trigger, window, traces, 1000); }
+EXPORT void* new_Scope__SWIG_2(void* tagger, void* events, unsigned trigger, long long window) { return new_Scope__SWIG_1(tagger, events, trigger, window, 1); }
+EXPORT void* new_Scope__SWIG_3(void* tagger, void* events, unsigned trigger) { return new_Scope__SWIG_2(tagger, events, trigger, 1000000000); }
+EXPORT void Scope_start(void* p) { LOCK; ((Traces*)p)->start(); }
+EXPORT unsigned Scope_ready(void* p) { SELF(Traces); return m->done >= m->traces; }
+EXPORT int Scope_triggered(void* p) { SELF(Traces); return m->triggers; }
+EXPORT long long Scope_getWindowSize(void* p) { LOCK; return ((Traces*)p)->window; }
+EXPORT void* Scope_getData(void* p) { SELF(Traces); return new EventRows(m->rows); }

@@ -4,9 +4,6 @@ using System.Collections;
 
 namespace ElriVik.TimeTagger {
 
-using System;
-using System;
-
 /// <summary>
 /// Wraps a native vector of 64-bit values and exposes it as an IList&lt;long&gt;; elements live in
 /// native memory and every access is a native call.

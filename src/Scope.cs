@@ -3,9 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace ElriVik.TimeTagger {
 
-using System;
-using System;
-
 /// <summary>
 /// Captures event traces on event_channels that are triggered by trigger_channel. It holds its own
 /// native pointer beside the one held by _Iterator.

@@ -3,9 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace ElriVik.TimeTagger {
 
-using System;
-using System;
-
 /// <summary>
 /// Builds a histogram of time differences from start_channel to click_channel in bins of binwidth.
 /// It holds its own native pointer beside the base one.

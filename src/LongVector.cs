@@ -262,7 +262,7 @@ internal class LongVector : IDisposable, IEnumerable, global::System.Collections
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
   }
 
-  public LongVector(int capacity) : this(TTPINVOKE.new_LongVector__SWIG_2((int)capacity), true) {
+  public LongVector(int capacity) : this(TTPINVOKE.new_LongVector__SWIG_2(capacity), true) {
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
   }
 

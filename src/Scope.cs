@@ -82,10 +82,10 @@ public class Scope : _Iterator {
 
   public Event[][] getData() {
     // The native result is wrapped with ownership, so its memory is freed with the wrapper. The
-    // cast copies it into managed jagged arrays.
+    // conversion on return copies it into managed jagged arrays.
     EventVectorVector ret = new EventVectorVector(TTPINVOKE.Scope_getData(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (Event[][])ret;
+    return ret;
   }
 
   public long getWindowSize() {

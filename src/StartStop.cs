@@ -63,9 +63,9 @@ public class StartStop : _Iterator {
   public long[,] getData() {
     LongArray ret = new LongArray(TTPINVOKE.StartStop_getData__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    // The cast through IArrayHandler<long> yields a managed two-dimensional copy. The owning
-    // wrapper frees the native array.
-    return (long[,])(IArrayHandler<long>)ret;
+    // IArrayHandler<long>'s conversion yields a managed two-dimensional copy. The owning wrapper
+    // frees the native array.
+    return ret;
   }
 }
 

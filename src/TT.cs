@@ -16,7 +16,7 @@ public class TT {
   public static int[] getVersion() {
     IntVector ret = new IntVector(TTPINVOKE.getVersion(), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (int[])ret;
+    return ret;
   }
 
   public static TimeTagger createTimeTagger(string serial) {

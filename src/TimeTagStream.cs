@@ -40,7 +40,7 @@ public class TimeTagStream : _Iterator {
   /// <summary>
   /// Created with ownership, so the native stream is deleted by Dispose or by the finalizer.
   /// </summary>
-  public TimeTagStream(TimeTagger tagger, int n_max_events, uint[] channels) : this(TTPINVOKE.new_TimeTagStream__SWIG_0(TimeTagger.getCPtr(tagger), n_max_events, UIntVector.getCPtr((UIntVector)channels)), true) {
+  public TimeTagStream(TimeTagger tagger, int n_max_events, uint[] channels) : this(TTPINVOKE.new_TimeTagStream__SWIG_0(TimeTagger.getCPtr(tagger), n_max_events, UIntVector.getCPtr(channels)), true) {
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
   }
 

@@ -84,19 +84,19 @@ public class TimeTagStreamBuffer : IDisposable {
     // managed array is returned.
     ByteArray ret = new ByteArray(TTPINVOKE.TimeTagStreamBuffer_getOverflows__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (byte[])(IArrayHandler<byte>) ret;
+    return ret;
   }
 
   private uint[] getChannels() {
     UIntArray ret = new UIntArray(TTPINVOKE.TimeTagStreamBuffer_getChannels__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (uint[])(IArrayHandler<uint>) ret;
+    return ret;
   }
 
   private long[] getTimestamps() {
     LongArray ret = new LongArray(TTPINVOKE.TimeTagStreamBuffer_getTimestamps__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (long[])(IArrayHandler<long>) ret;
+    return ret;
   }
 
   /// <summary>

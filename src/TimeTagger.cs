@@ -76,7 +76,7 @@ public class TimeTagger : IDisposable {
 
   public virtual void setConditionalFilter(uint[] trigger, uint[] filter) {
     // Both arrays go through UIntVector's conversion from uint[] before crossing to native code.
-    TTPINVOKE.TimeTagger_setConditionalFilter(swigCPtr, UIntVector.getCPtr((UIntVector)trigger), UIntVector.getCPtr((UIntVector)filter));
+    TTPINVOKE.TimeTagger_setConditionalFilter(swigCPtr, UIntVector.getCPtr(trigger), UIntVector.getCPtr(filter));
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
   }
 
@@ -85,13 +85,13 @@ public class TimeTagger : IDisposable {
     // converted managed array leaves the method.
     UIntVector ret = new UIntVector(TTPINVOKE.TimeTagger_getConditionalFilterTrigger(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (uint[])ret;
+    return ret;
   }
 
   public virtual uint[] getConditionalFilterEnable() {
     UIntVector ret = new UIntVector(TTPINVOKE.TimeTagger_getConditionalFilterEnable(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (uint[])ret;
+    return ret;
   }
 
   public virtual void setFilter(bool state) {
@@ -161,7 +161,7 @@ public class TimeTagger : IDisposable {
   /// Sets several channels in one call, all to the same enabled flag.
   /// </summary>
   public virtual void setTestSignal(uint[] channel, bool enabled) {
-    TTPINVOKE.TimeTagger_setTestSignal__SWIG_1(swigCPtr, UIntVector.getCPtr((UIntVector)channel), enabled);
+    TTPINVOKE.TimeTagger_setTestSignal__SWIG_1(swigCPtr, UIntVector.getCPtr(channel), enabled);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
   }
 
@@ -203,19 +203,19 @@ public class TimeTagger : IDisposable {
   }
 
   /// <summary>
-  /// Unlike the other members, this is not virtual. The cast through IArrayHandler&lt;long&gt;
-  /// reaches the conversion to a two-dimensional array.
+  /// Unlike the other members, this is not virtual. The return goes through
+  /// IArrayHandler&lt;long&gt;'s conversion to a two-dimensional array.
   /// </summary>
   public long[,] getDistributionCount() {
     LongArray ret = new LongArray(TTPINVOKE.TimeTagger_getDistributionCount__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (long[,])(IArrayHandler<long>) ret;
+    return ret;
   }
 
   public long[,] getDistributionPSecs() {
     LongArray ret = new LongArray(TTPINVOKE.TimeTagger_getDistributionPSecs__SWIG_0(swigCPtr), true);
     if (TTPINVOKE.SWIGPendingException.Pending) throw TTPINVOKE.SWIGPendingException.Retrieve();
-    return (long[,])(IArrayHandler<long>) ret;
+    return ret;
   }
 
   public virtual uint getChannels() {

@@ -15,8 +15,8 @@ namespace ElriVik.TimeTagger
         /// <summary>
         /// Lower values mean more severe messages.
         /// </summary>
-        ERROR_LOG = +0,
-        WARNING_LOG = +1,
-        INFO_LOG = +2
+        ERROR_LOG = 0,
+        WARNING_LOG = 1,
+        INFO_LOG = 2
     }
 }
